@@ -181,36 +181,36 @@ public class QuestManager : MonoBehaviour {
 	}
 
 		
-	public void AddQuestCounter(int a)
+	public void AddQuestCounter(int questNumber)
 	{
 		// Counts only for the current quest, and never past countlimit.
-		if (QuestList[QuestNumberCounter].count != QuestList[QuestNumberCounter].countlimit && QuestNumberCounter == a)
+		if (QuestList[QuestNumberCounter].count != QuestList[QuestNumberCounter].countlimit && QuestNumberCounter == questNumber)
 		{
 			QuestList[QuestNumberCounter].count ++;
 			PlayerPrefs.SetInt ("QUEST" + QuestNumberCounter + "COUNT", QuestList[QuestNumberCounter].count);
 		}
 	}
 		
-	public void QuestDefinations(int QuestNumber)
+	public void QuestDefinations(int questNumber)
 	{
 			
 			
-		if (QuestList[QuestNumber].taked == false)
+		if (QuestList[questNumber].taked == false)
 		{
 			QuestTitle.text = "NEW TASK";
-			QuestInfo.text = QuestList[QuestNumber].takeinfo;
+			QuestInfo.text = QuestList[questNumber].takeinfo;
 				
-			QuestIcon.sprite = QuestList[QuestNumber].takeicon;
+			QuestIcon.sprite = QuestList[questNumber].takeicon;
 				
 		}
 			
 			
-		if (QuestList[QuestNumber].taked == true && QuestList[QuestNumber].completed == false)
+		if (QuestList[questNumber].taked == true && QuestList[questNumber].completed == false)
 		{
 			QuestTitle.text = "TASK COMPLETED";
-			QuestInfo.text = QuestList[QuestNumber].completeinfo;
+			QuestInfo.text = QuestList[questNumber].completeinfo;
 				
-			QuestIcon.sprite = QuestList[QuestNumber].completeicon;
+			QuestIcon.sprite = QuestList[questNumber].completeicon;
 		}
 	}
 		
