@@ -9,8 +9,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of the game, each from cleared PlayerPrefs and the example's MenuScene, driven
-/// by the example's own commands and asserting on what the scripts show.
+/// One test for each thing the game does, each from cleared PlayerPrefs and the example's
+/// MenuScene, driven by the example's own commands and asserting on what the scripts show.
 /// </summary>
 public class GameTests
 {
